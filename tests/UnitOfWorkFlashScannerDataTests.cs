@@ -52,5 +52,5 @@ public class UnitOfWorkFlashScannerDataTests
 
     [Fact] public void KeepsTrashGroups() => Keeps(unitOfWork => unitOfWork.TrashGroupDataEntityRepository);
     [Fact] public void KeepsTrashSources() => Keeps(unitOfWork => unitOfWork.TrashSourceDataEntityRepository);
-    [Fact] public void KeepsAppProcessInfos() => Keeps(unitOfWork => unitOfWork.TrashSourceDataEntityRepository);
+    [Fact] public void KeepsAppProcessInfos() => Keeps(unitOfWork => unitOfWork.AppProcessInfoDataEntityRepository);
 }
