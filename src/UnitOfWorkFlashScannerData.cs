@@ -60,7 +60,7 @@ namespace Alvario.Data.FlashScannerData.DAL
         {
             // Runs against this unit's own connection, so schema changes apply to the database the
             // repositories use.
-            Data.MasterData.DataBaseMaster.Instance.ExecuteRevisionUpdate(this.dataBaseConnection);
+            DataBaseMaster.Instance.ExecuteRevisionUpdate(this.dataBaseConnection);
         }
 
         public void Dispose()
